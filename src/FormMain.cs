@@ -561,7 +561,8 @@ namespace dummyReader {
                     //get tagboard json
                     string hashTags = string.Empty;
                     List<Tagboard> tagboards = new List<Tagboard>();
-                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(string.Format(URL, tagboardID));
+                    // FEED_URL points the reader at another feed API, such as the stand-in on this machine.
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(string.Format(Environment.GetEnvironmentVariable("FEED_URL") ?? URL, tagboardID));
                     request.Headers.Add(string.Format(API_KEY_HEADER, this.apiKey));
                     request.Headers.Add(string.Format(USER_KEY_HEADER, this.userKey));
                     // GetResponse throws a WebException on an error status. That lands in the

@@ -1,0 +1,27 @@
+-- The tables that FormMain reads and writes.
+CREATE TABLE IF NOT EXISTS sr_users_hub (
+    ID INT AUTO_INCREMENT PRIMARY KEY,
+    hub_name VARCHAR(255) NOT NULL
+);
+CREATE TABLE IF NOT EXISTS custom_topic (
+    id INT AUTO_INCREMENT PRIMARY KEY,
+    name VARCHAR(255) NOT NULL,
+    broadcastName VARCHAR(1024) NOT NULL,
+    hubID INT NULL
+);
+CREATE TABLE IF NOT EXISTS custom (
+    ID INT AUTO_INCREMENT PRIMARY KEY,
+    topicID INT NOT NULL,
+    output TINYINT NOT NULL,
+    priority INT NOT NULL,
+    datafeedChar VARCHAR(255) NULL,
+    sourceID INT NOT NULL
+);
+CREATE TABLE IF NOT EXISTS custom_tag (
+    id INT AUTO_INCREMENT PRIMARY KEY,
+    customID INT NOT NULL,
+    `key` VARCHAR(64) NOT NULL,
+    `value` TEXT NOT NULL,
+    `type` VARCHAR(16) NOT NULL,
+    FOREIGN KEY (customID) REFERENCES custom (ID) ON DELETE CASCADE
+);
