@@ -51,9 +51,32 @@ namespace dummyReader.Tests {
             Sql("DELETE FROM custom_tag; DELETE FROM custom; DELETE FROM custom_topic; DELETE FROM sr_users_hub; DELETE FROM agent_status; DELETE FROM sources");
         }
 
-        public static void WriteWeb(string path, object json) {
+        /// <summary>
+        /// Serves the JSON (written loosely, with single quotes) at the path, as strict JSON.
+        /// </summary>
+        public static void WriteWeb(string path, string json) {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Web, path)));
-            File.WriteAllText(Path.Combine(Web, path), JsonConvert.SerializeObject(json));
+            File.WriteAllText(Path.Combine(Web, path), Newtonsoft.Json.Linq.JObject.Parse(json).ToString());
+        }
+
+        /// <summary>
+        /// A saved instance with the database that setup.sh makes.
+        /// </summary>
+        public static Instance Saved(string name, string tagboardID = "", string contentGroup = "Global", bool enabled = true) {
+            return new Instance {
+                name = name, MySQLServer = "localhost", MySQLUserid = "Updater", MySQLPassword = "CHANGE_ME", DatabaseName = "superticker",
+                clockInterval = 15, enabled = enabled, tagboardID = tagboardID, contentGroup = contentGroup, textOnly = true, photos = true, videos = true,
+            };
+        }
+
+        /// <summary>
+        /// Presses Read Now on the Run page and waits for the read to finish; returns the status line.
+        /// </summary>
+        public static string ReadNow(Form form) {
+            Page(form, "radPageRun");
+            Get<Button>(form, "radButtonReadNow").PerformClick();
+            Until(() => Get<Button>(form, "radButtonPlayPause").Enabled);
+            return Get<TextBox>(form, "textBoxStatus").Text;
         }
 
         public static List<string> Sql(string sql, params object[] values) {

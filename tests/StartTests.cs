@@ -102,8 +102,7 @@ namespace dummyReader.Tests {
 
         [Fact]
         public void ClosingAnInstanceAsksAndYesDropsItFromWhatIsSaved() {
-            var main = Start(new Instance { name = "Keep", MySQLServer = "localhost", MySQLUserid = "Updater", MySQLPassword = "CHANGE_ME", DatabaseName = "superticker", clockInterval = 15, tagboardID = "", contentGroup = "Global" },
-                new Instance { name = "Drop", MySQLServer = "localhost", MySQLUserid = "Updater", MySQLPassword = "CHANGE_ME", DatabaseName = "superticker", clockInterval = 15, tagboardID = "", contentGroup = "Global" });
+            var main = Start(Saved("Keep"), Saved("Drop"));
             var drop = main.MdiChildren.Single(form => form.Text == "Drop");
             Assert.Equal("Are you sure you want to delete this instance?", Answer(DialogResult.No, drop.Close));
             Assert.Equal(2, main.MdiChildren.Length);
