@@ -7,5 +7,6 @@ bash setup.sh
 dotnet build src
 python3 -m http.server 8088 --bind 127.0.0.1 --directory stubs/web >/dev/null 2>&1 &
 trap 'kill $!' EXIT
-export FEED_URL="${FEED_URL:-http://localhost:8088/feeds/{0}.json}" MONO_IOMAP=all
+feeds='http://localhost:8088/feeds/{0}.json'
+export FEED_URL="${FEED_URL:-$feeds}" MONO_IOMAP=all
 if [ -n "$DISPLAY" ]; then mono src/bin/Debug/net48/dummyReader.exe; else xvfb-run -a mono src/bin/Debug/net48/dummyReader.exe; fi

@@ -38,7 +38,7 @@ namespace BLSoft {
 
         public AgentStatus(string server, int port, string database, string user, string password) {
             this.connectionString = new MySqlConnectionStringBuilder {
-                Server = server, Port = (uint)port, Database = database, UserID = user, Password = password, SslMode = MySqlSslMode.None
+                Server = server, Port = (uint)port, Database = database, UserID = user, Password = password, SslMode = MySqlSslMode.Disabled
             }.ConnectionString;
         }
         public void HeartBeat(bool ok, string message, int interval = 0) {
