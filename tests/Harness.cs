@@ -34,6 +34,8 @@ namespace dummyReader.Tests {
             var server = Process.Start(new ProcessStartInfo("python3", string.Format("-m http.server {0} --bind 127.0.0.1 --directory {1}", port, Web)) {
                 UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
             });
+            server.BeginErrorReadLine();
+            server.BeginOutputReadLine();
             AppDomain.CurrentDomain.ProcessExit += (sender, e) => server.Kill();
             WebAddress = "localhost:" + port;
             Environment.SetEnvironmentVariable("FEED_URL", "http://" + WebAddress + "/feeds/{0}.json");
