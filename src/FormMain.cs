@@ -257,7 +257,7 @@ namespace dummyReader {
         private void FormatTagboardID() {
             this.tagboardID = string.Empty;
             for (int i = 0; i < this.gridTagboardIDs.Rows.Count; i++) {
-                string id = ((string)this.gridTagboardIDs.Rows[i].Cells[0].Value).Trim();
+                string id = Convert.ToString(this.gridTagboardIDs.Rows[i].Cells[0].Value).Trim();
                 if (id.Length > 0) {
                     this.tagboardID += "|" + id;
                 }
@@ -456,7 +456,8 @@ namespace dummyReader {
                 pictureBoxDBStatus.Image = imageListStatus.Images[1];
             }
             this.comboBoxContentGroup.Enabled = this.dbOK;
-            this.timerDatafeed.Enabled = this.radButtonReadNow.Enabled = this.dbOK && this.enabled;
+            // While a read runs, its completion handler turns the timer and Read Now back on.
+            this.timerDatafeed.Enabled = this.radButtonReadNow.Enabled = this.dbOK && this.enabled && !this.bgWorkerDatafeed.IsBusy;
         }
         private void buttonTestDBConnect_Click(object sender, EventArgs e) {
             this.Cursor = Cursors.WaitCursor;
@@ -495,7 +496,7 @@ namespace dummyReader {
                 //read grid
                 List<string> tagboardIDs = new List<string>();
                 for (int i = 0; i < this.gridTagboardIDs.Rows.Count; i++) {
-                    string id = ((string)this.gridTagboardIDs.Rows[i].Cells[0].Value).Trim();
+                    string id = Convert.ToString(this.gridTagboardIDs.Rows[i].Cells[0].Value).Trim();
                     if (id.Length > 0) {
                         tagboardIDs.Add(id);
                     }
@@ -535,6 +536,7 @@ namespace dummyReader {
         private void backgroundWorkerDatafeed_DoWork(object sender, DoWorkEventArgs e) {
             this.DBInit();
             if (!this.DBConnect()) {
+                this.errMsg = "Could not connect to database.";
                 return;
             }
             try {

@@ -1,7 +1,6 @@
 // Stand-in for Telerik.WinControls.UI, a commercial control suite that no registry here serves:
 // thin controls over Windows Forms with only what FormMain and its designer part use.
 namespace Telerik.WinControls.UI {
-    using System;
     using System.Linq;
     using System.Windows.Forms;
 
@@ -11,8 +10,8 @@ namespace Telerik.WinControls.UI {
     public class RadGroupBox : GroupBox { }
 
     /// <summary>
-    /// A grid whose Rows leave out the new-row line that users type new IDs on, and whose cells
-    /// read as strings ("" when left empty).
+    /// A grid whose Rows leave out the new-row line that users type new IDs on. A cell that was
+    /// never filled holds null.
     /// </summary>
     public class RadGridView : DataGridView {
         public new RadGridRows Rows { get; }
@@ -54,7 +53,7 @@ namespace Telerik.WinControls.UI {
             this.cell = cell;
         }
         public object Value {
-            get { return Convert.ToString(this.cell.Value); }
+            get { return this.cell.Value; }
         }
     }
 }

@@ -20,6 +20,7 @@ namespace dummyReader.Tests {
             Feed("f2", "#two", Video);
             var main = Start(Saved("Reader", "f1|f2"));
             var form = Only(main);
+            Get<DataGridView>(form, "gridTagboardIDs").Rows.Add();
             Assert.EndsWith("Feed read successfully.", ReadNow(form));
             Assert.Equal(new[] { "Tagboard f1|#one|", "Tagboard f2|#two|" }, Sql("SELECT name, broadcastName, hubID FROM custom_topic ORDER BY name"));
             string source = Sql("SELECT id FROM sources")[0];
@@ -117,6 +118,36 @@ namespace dummyReader.Tests {
             Assert.Equal(new[] { "t1" }, Sql("SELECT datafeedChar FROM custom"));
             Assert.Equal(new[] { "0" }, Sql("SELECT ok FROM agent_status"));
             Assert.Contains("404", File.ReadAllText(ErrorLog.FileName));
+
+            var form = Only(main);
+            Page(form, "radPageSetup");
+            Get<TextBox>(form, "textBoxMysqlPassword").Text = "wrong";
+            Assert.EndsWith("Could not connect to database.", ReadNow(form));
+            Assert.Equal(new[] { "0" }, Sql("SELECT ok FROM agent_status"));
+            Stop(main);
+        }
+
+        [Fact]
+        public void TestConnectionDuringAReadLeavesTheCountdownToTheRead() {
+            Feed("f1", "#one", Text);
+            var main = Start(Saved("Reader", "f1"));
+            var form = Only(main);
+            var readNow = Get<Button>(form, "radButtonReadNow");
+            var timer = Get<Timer>(form, "timerDatafeed");
+            using (var conn = new MySql.Data.MySqlClient.MySqlConnection("server=localhost;user id=Updater;password=CHANGE_ME;database=superticker;SSL Mode=None;Pooling=false")) {
+                conn.Open();
+                new MySql.Data.MySqlClient.MySqlCommand("LOCK TABLES custom_topic WRITE", conn).ExecuteNonQuery();
+                Page(form, "radPageRun");
+                readNow.PerformClick();
+                Page(form, "radPageSetup");
+                Assert.Equal("Successful connection to database.", Answer(DialogResult.OK, Get<Button>(form, "radButtonTestDBConnect").PerformClick));
+                Assert.False(readNow.Enabled);
+                Assert.False(timer.Enabled);
+            }
+            Until(() => Get<Button>(form, "radButtonPlayPause").Enabled);
+            Assert.Equal(new[] { "t1" }, Sql("SELECT datafeedChar FROM custom"));
+            Assert.True(readNow.Enabled);
+            Assert.True(timer.Enabled);
             Stop(main);
         }
     }
