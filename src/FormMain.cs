@@ -224,6 +224,7 @@ namespace dummyReader {
             this.textBoxMysqlDatabase.Text = this.DatabaseName;
             this.textBoxMysqlUserid.Text = this.MySQLUserid;
             this.textBoxMysqlPassword.Text = this.MySQLPassword;
+            this.numericUpDownMySQLPort.Value = this.MySQLPort;
 
             this.textBoxFlowURL.Text = this.flowURL;
 
@@ -274,6 +275,7 @@ namespace dummyReader {
                 MySQLUserid = this.MySQLUserid,
                 MySQLPassword = this.MySQLPassword,
                 DatabaseName = this.DatabaseName,
+                MySQLPort = this.MySQLPort,
                 clockInterval = this.clockInterval,
                 enabled = this.enabled,
                 flowURL = this.flowURL,
@@ -301,6 +303,7 @@ namespace dummyReader {
             this.MySQLUserid = instance.MySQLUserid;
             this.MySQLPassword = instance.MySQLPassword;
             this.DatabaseName = instance.DatabaseName;
+            this.MySQLPort = instance.MySQLPort;
             this.clockInterval = instance.clockInterval;
             this.enabled = instance.enabled;
             this.flowURL = instance.flowURL;

@@ -9,6 +9,7 @@ namespace ReaderUtils {
         public string MySQLUserid;
         public string MySQLPassword;
         public string DatabaseName;
+        public int MySQLPort = 3306;
         public int clockInterval;
         public bool enabled;
         public string flowURL;

@@ -6,10 +6,10 @@ namespace dummyReader.Tests {
         private static FormMain StartOffline(out FormInstances main) {
             var saved = Saved("Setup");
             saved.DatabaseName = "nothing";
+            saved.MySQLPort = 3307;
             main = Start(saved);
             var form = Only(main);
             Page(form, "radPageSetup");
-            Get<NumericUpDown>(form, "numericUpDownMySQLPort").Value = 3307;
             return form;
         }
 
@@ -61,6 +61,7 @@ namespace dummyReader.Tests {
             Get<TextBox>(form, "textBoxMysqlDatabase").Text = "other";
             Get<TextBox>(form, "textBoxMysqlUserid").Text = "me";
             Get<TextBox>(form, "textBoxMysqlPassword").Text = "secret";
+            Get<NumericUpDown>(form, "numericUpDownMySQLPort").Value = 3307;
             Page(form, "radPageTagboard");
             Get<NumericUpDown>(form, "numericUpDownDatafeedInterval").Value = 7;
             Get<TextBox>(form, "textBoxApiKey").Text = "api";
@@ -75,8 +76,8 @@ namespace dummyReader.Tests {
             var saved = form.GetInstance();
             Assert.Equal("Renamed", form.Text);
             Assert.Equal("7:00", Get<TextBox>(form, "textBoxClock").Text);
-            Assert.Equal(new object[] { "Renamed", "Sports", "db.local", "other", "me", "secret", 7, "api", "user", false, false, true, "a|b|c" },
-                new object[] { saved.name, saved.contentGroup, saved.MySQLServer, saved.DatabaseName, saved.MySQLUserid, saved.MySQLPassword,
+            Assert.Equal(new object[] { "Renamed", "Sports", "db.local", "other", "me", "secret", 3307, 7, "api", "user", false, false, true, "a|b|c" },
+                new object[] { saved.name, saved.contentGroup, saved.MySQLServer, saved.DatabaseName, saved.MySQLUserid, saved.MySQLPassword, saved.MySQLPort,
                     saved.clockInterval, saved.apiKey, saved.userKey, saved.textOnly, saved.photos, saved.videos, saved.tagboardID });
             Stop(main);
         }
