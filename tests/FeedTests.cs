@@ -134,7 +134,7 @@ namespace dummyReader.Tests {
             var form = Only(main);
             var readNow = Get<Button>(form, "radButtonReadNow");
             var timer = Get<Timer>(form, "timerDatafeed");
-            using (var conn = new MySql.Data.MySqlClient.MySqlConnection("server=localhost;user id=Updater;password=CHANGE_ME;database=superticker;SSL Mode=None;Pooling=false")) {
+            using (var conn = new MySql.Data.MySqlClient.MySqlConnection(Database + ";Pooling=false")) {
                 conn.Open();
                 new MySql.Data.MySqlClient.MySqlCommand("LOCK TABLES custom_topic WRITE", conn).ExecuteNonQuery();
                 Page(form, "radPageRun");

@@ -24,6 +24,7 @@ namespace dummyReader.Tests {
     public class Harness {
         public static readonly string Web = Path.Combine(Path.GetTempPath(), "dummyReader-web-" + Process.GetCurrentProcess().Id);
         public static readonly string WebAddress;
+        public const string Database = "server=localhost;user id=Updater;password=CHANGE_ME;database=superticker;SSL Mode=None";
 
         static Harness() {
             Directory.CreateDirectory(Path.Combine(Web, "feeds"));
@@ -83,7 +84,7 @@ namespace dummyReader.Tests {
 
         public static List<string> Sql(string sql, params object[] values) {
             var rows = new List<string>();
-            using (var conn = new MySqlConnection("server=localhost;user id=Updater;password=CHANGE_ME;database=superticker;SSL Mode=None")) {
+            using (var conn = new MySqlConnection(Database)) {
                 conn.Open();
                 var cmd = new MySqlCommand(sql, conn);
                 for (int i = 0; i < values.Length; i++) {
