@@ -682,7 +682,7 @@ namespace dummyReader {
                                         if (!this.textOnly) continue;
                                         Tagboard tbTxt = new Tagboard();
                                         tbTxt.network = (string)tag["network"];
-                                        string pID = (string)tag["post_id"];
+                                        tbTxt.id = (string)tag["post_id"];
                                         if (tag["text"] != null && tag["text"].Type != JTokenType.Null) {
                                             tbTxt.post = (string)tag["text"];
                                         }
@@ -695,7 +695,6 @@ namespace dummyReader {
                                         if (tag["user_profile_image_url"] != null && tag["user_profile_image_url"].Type != JTokenType.Null) {
                                             tbTxt.avatar = (string)tag["user_profile_image_url"];
                                         }
-                                        tbTxt.id = pID;
                                         tagboards.Add(tbTxt);
                                     }
                                 } catch (Exception ex) {
@@ -909,7 +908,7 @@ namespace dummyReader {
             if (this.hubID.HasValue) {
                 this.hubClause = string.Format(" AND hubID={0}", this.hubID);
             } else {
-                this.hubClause = string.Format(" AND hubID IS NULL", this.hubID);
+                this.hubClause = " AND hubID IS NULL";
             }
         }
         private void textBoxInstance_TextChanged(object sender, EventArgs e) {
@@ -934,7 +933,7 @@ namespace dummyReader {
                 if (server.Length > 0 && database.Length > 0 && Int32.TryParse(portStr, out port)) {
                     this.textBoxMysqlServer.Text = server;
                     this.textBoxMysqlDatabase.Text = database;
-                    this.numericUpDownMySQLPort.Value = (decimal)port;
+                    this.numericUpDownMySQLPort.Value = port;
                     // Runs the normal connection test with the values just filled in.
                     this.radButtonTestDBConnect.PerformClick();
                 } else {
