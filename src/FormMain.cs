@@ -704,12 +704,12 @@ namespace dummyReader {
                             }
                         }
                     }
-                    //find custom id
+                    //find topic id
                     Dictionary<string, CustomRecord> customIDs;
-                    int customID = this.SetTopicID(hashTags, tagboardID, out customIDs);
+                    int topicID = this.SetTopicID(hashTags, tagboardID, out customIDs);
                     // A result of 0 means the topic could not be found or created. The feed ID is
                     // skipped, cleanup included, so its existing rows stay as they are.
-                    if (customID == 0) continue;
+                    if (topicID == 0) continue;
 
                     // Priority counts down in feed order, so the first item gets the highest
                     // value. For example, 3 items get 3, 2 and 1. An item whose write throws skips
@@ -733,7 +733,7 @@ namespace dummyReader {
                                 this.dbCommand.Parameters.Clear();
                                 this.dbCommand.CommandText = string.Format("INSERT INTO custom (topicID, output, priority, datafeedChar, sourceID) " +
                                     "VALUES({0}, 1, {1}, @datafeedChar, {2})",
-                                    customID,
+                                    topicID,
                                     priority,
                                     this.dataSourceID);
                                 this.dbCommand.Parameters.AddWithValue("@datafeedChar", tb.id ?? string.Empty);
