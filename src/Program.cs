@@ -7,7 +7,7 @@ namespace dummyReader {
     using System.Windows.Forms;
 
     /// <summary>
-    /// The main window: it holds one FormMain a saved instance, saved as JSON beside the program.
+    /// The main window: it holds one FormMain per instance, saved as JSON beside the program.
     /// </summary>
     public class FormInstances : Form {
         public static readonly string SaveFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "instances.json");
