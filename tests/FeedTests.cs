@@ -1,5 +1,6 @@
 namespace dummyReader.Tests {
     using BLSoft;
+    using MySql.Data.MySqlClient;
     using System.IO;
     using System.Windows.Forms;
     using Xunit;
@@ -134,9 +135,9 @@ namespace dummyReader.Tests {
             var form = Only(main);
             var readNow = Get<Button>(form, "radButtonReadNow");
             var timer = Get<Timer>(form, "timerDatafeed");
-            using (var conn = new MySql.Data.MySqlClient.MySqlConnection(Database + ";Pooling=false")) {
+            using (var conn = new MySqlConnection(Database + ";Pooling=false")) {
                 conn.Open();
-                new MySql.Data.MySqlClient.MySqlCommand("LOCK TABLES custom_topic WRITE", conn).ExecuteNonQuery();
+                new MySqlCommand("LOCK TABLES custom_topic WRITE", conn).ExecuteNonQuery();
                 Page(form, "radPageRun");
                 readNow.PerformClick();
                 Page(form, "radPageSetup");
